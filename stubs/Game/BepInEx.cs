@@ -15,11 +15,11 @@ namespace BepInEx
 
         public string Version { get; }
 
-        public BepInPlugin(string GUID, string Name, string Version)
+        public BepInPlugin(string guid, string name, string version)
         {
-            this.GUID = GUID;
-            this.Name = Name;
-            this.Version = Version;
+            this.GUID = guid;
+            this.Name = name;
+            this.Version = version;
         }
     }
 
