@@ -23,7 +23,7 @@ public class Plugin : BaseUnityPlugin
 {
     // for management of spawnpoints
     public Vector3 spawnpoint = new Vector3(-6.5f, 6, 0);
-    public Quaternion angle = new Quaternion(0f, 0f, 0f, 0f);
+    public Quaternion angle = new Quaternion(0f, 0f, 0f, 1f);
 
     /// <summary>
     /// i counts the cards in the current row and wraps at 5. x counts row breaks and is only ever
@@ -101,7 +101,7 @@ public class Plugin : BaseUnityPlugin
                 // Back to the layout origin. The first card lands one step to the right of it, at
                 // x -4.5.
                 spawnpoint = new Vector3(-6.5f, 6, 0);
-                angle = new Quaternion(0f, 0f, 0f, 0f);
+                angle = new Quaternion(0f, 0f, 0f, 1f);
                 this.i = 0;
                 this.x = 0;
                 this.card = 0;
@@ -132,7 +132,7 @@ public class Plugin : BaseUnityPlugin
                 }
             
                 spawnpoint = new Vector3(-6.5f, 6, 0);
-                angle = new Quaternion(0f, 0f, 0f, 0f);
+                angle = new Quaternion(0f, 0f, 0f, 1f);
                 this.i = 0;
                 this.x = 0;
                 this.card = 0;
