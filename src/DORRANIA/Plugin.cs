@@ -37,7 +37,7 @@ public class Plugin : BaseUnityPlugin
     /// </summary>
     public int card = 0;
 
-    public bool heh = false;
+    public bool lightadded = false;
 
     // for cycling through sets (X/Z)
     public int extra = 0;
@@ -243,14 +243,14 @@ public class Plugin : BaseUnityPlugin
             }
 
             // add a light to the player once, this player is dark lol
-            if (!heh)
+            if (!lightadded)
             {
-                // heh limits this to one Light per plugin instance. Without it, a new component
-                // would be added every frame.
+                // lightadded limits this to one Light per plugin instance. Without it, a new
+                // component would be added every frame.
                 GameObject.Find("FirstPersonController").AddComponent<Light>();
                 GameObject.Find("FirstPersonController").GetComponent<Light>().type = LightType.Directional;
 
-                heh = true;
+                lightadded = true;
             }
 
             // special cases because working with this game is like working with a wild gorilla with OCD - you can't force it to be neat so you only have but so many options
