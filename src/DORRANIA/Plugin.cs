@@ -48,10 +48,9 @@ public class Plugin : BaseUnityPlugin
     public bool xpressed = false, zpressed = false;
 
     /// <summary>
-    /// The same one-shot latch for mouse buttons: mousepressed is the right button, mousepressed2
-    /// the middle one, mousepressed3 the left one.
+    /// The same one-shot latch for each mouse button.
     /// </summary>
-    public bool mousepressed = false, mousepressed2 = false, mousepressed3 = false;
+    public bool rightpressed = false, middlepressed = false, leftpressed = false;
 
     /// <summary>
     /// null means the unfiltered catalogue. Any other value must match one of the string checks
@@ -768,13 +767,13 @@ public class Plugin : BaseUnityPlugin
 
 
         // put card in deck
-        if (mousepressed2)
+        if (middlepressed)
         {
             // Release is checked before press, so the latch clears on button-up and the next press
             // acts again. Holding the button acts only once.
             if (Input.GetMouseButtonUp(2))
             {
-                mousepressed2 = false;
+                middlepressed = false;
             }
         }
 
@@ -783,9 +782,9 @@ public class Plugin : BaseUnityPlugin
         {
             // This sits outside the scene check, so it runs in every scene. Camera.main must exist
             // for the ray.
-            if (!mousepressed2)
+            if (!middlepressed)
             {
-                mousepressed2 = true;
+                middlepressed = true;
            
                 RaycastHit hit;
                 if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
@@ -818,20 +817,20 @@ public class Plugin : BaseUnityPlugin
         }
 
         // take card out of the card pools
-        if (mousepressed3)
+        if (leftpressed)
         {
             if (Input.GetMouseButtonUp(0))
             {
-                mousepressed3 = false;
+                leftpressed = false;
             }
         }
 
         // following up on not only the above but their moms too
         if (Input.GetMouseButton(0))
         {
-            if (!mousepressed3)
+            if (!leftpressed)
             {
-                mousepressed3 = true;
+                leftpressed = true;
            
                 RaycastHit hit;
                 if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
@@ -860,20 +859,20 @@ public class Plugin : BaseUnityPlugin
         }
 
         // poof card BACKUP, if you ever need
-        if (mousepressed)
+        if (rightpressed)
         {
             if (Input.GetMouseButtonUp(1))
             {
-                mousepressed = false;
+                rightpressed = false;
             }
         }
 
         // following up on not only the above but their moms too
         if (Input.GetMouseButton(1))
         {
-            if (!mousepressed)
+            if (!rightpressed)
             {
-                mousepressed = true;
+                rightpressed = true;
            
                 RaycastHit hit;
                 if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
