@@ -26,10 +26,10 @@ public class Plugin : BaseUnityPlugin
     public Quaternion angle = new Quaternion(0f, 0f, 0f, 1f);
 
     /// <summary>
-    /// i counts the cards in the current row and wraps at 5. x counts row breaks and is only ever
-    /// incremented and reset here.
+    /// i counts the cards in the current row and wraps at 5. rows counts row breaks and is only
+    /// ever incremented and reset here.
     /// </summary>
-    public int i = 0, x = 0;
+    public int i = 0, rows = 0;
 
     /// <summary>
     /// card is both the number of cards laid out since the last reset and the slot on the page, so
@@ -102,7 +102,7 @@ public class Plugin : BaseUnityPlugin
                 spawnpoint = new Vector3(-6.5f, 6, 0);
                 angle = new Quaternion(0f, 0f, 0f, 1f);
                 this.i = 0;
-                this.x = 0;
+                this.rows = 0;
                 this.card = 0;
 
                 // Reopens spawning. Without this, the category blocks below never place another
@@ -110,7 +110,7 @@ public class Plugin : BaseUnityPlugin
                 allcardssummoned = false;
 
                 Log.LogWarning(this.i);
-                Log.LogWarning(this.x);
+                Log.LogWarning(this.rows);
                 Log.LogWarning(this.card);
                 Log.LogWarning(this.extra);
                 Log.LogWarning(allcardssummoned);
@@ -133,13 +133,13 @@ public class Plugin : BaseUnityPlugin
                 spawnpoint = new Vector3(-6.5f, 6, 0);
                 angle = new Quaternion(0f, 0f, 0f, 1f);
                 this.i = 0;
-                this.x = 0;
+                this.rows = 0;
                 this.card = 0;
 
                 allcardssummoned = false;
 
                 Log.LogWarning(this.i);
-                Log.LogWarning(this.x);
+                Log.LogWarning(this.rows);
                 Log.LogWarning(this.card);
                 Log.LogWarning(this.extra);
                 Log.LogWarning(allcardssummoned);
@@ -274,7 +274,7 @@ public class Plugin : BaseUnityPlugin
                             spawnpoint.y +=  2f;
                             spawnpoint.x += -10f;
                             i = 0;
-                            this.x++;
+                            this.rows++;
                         }
 
                         // The prefab is loaded from Resources on every spawn and must exist under
@@ -339,7 +339,7 @@ public class Plugin : BaseUnityPlugin
                             spawnpoint.y +=  2f;
                             spawnpoint.x += -10f;
                             i = 0;
-                            this.x++;
+                            this.rows++;
                         }
 
                         var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
@@ -390,7 +390,7 @@ public class Plugin : BaseUnityPlugin
                             spawnpoint.y +=  2f;
                             spawnpoint.x += -10f;
                             i = 0;
-                            this.x++;
+                            this.rows++;
                         }
 
                         var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
@@ -438,7 +438,7 @@ public class Plugin : BaseUnityPlugin
                             spawnpoint.y +=  2f;
                             spawnpoint.x += -10f;
                             i = 0;
-                            this.x++;
+                            this.rows++;
                         }
 
                         var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
@@ -486,7 +486,7 @@ public class Plugin : BaseUnityPlugin
                             spawnpoint.y +=  2f;
                             spawnpoint.x += -10f;
                             i = 0;
-                            this.x++;
+                            this.rows++;
                         }
 
                         var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
@@ -534,7 +534,7 @@ public class Plugin : BaseUnityPlugin
                             spawnpoint.y +=  2f;
                             spawnpoint.x += -10f;
                             i = 0;
-                            this.x++;
+                            this.rows++;
                         }
 
                         var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
@@ -583,7 +583,7 @@ public class Plugin : BaseUnityPlugin
                             spawnpoint.y +=  2f;
                             spawnpoint.x += -10f;
                             i = 0;
-                            this.x++;
+                            this.rows++;
                         }
 
                         var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
@@ -631,7 +631,7 @@ public class Plugin : BaseUnityPlugin
                             spawnpoint.y +=  2f;
                             spawnpoint.x += -10f;
                             i = 0;
-                            this.x++;
+                            this.rows++;
                         }
 
                         var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
@@ -679,7 +679,7 @@ public class Plugin : BaseUnityPlugin
                             spawnpoint.y +=  2f;
                             spawnpoint.x += -10f;
                             i = 0;
-                            this.x++;
+                            this.rows++;
                         }
 
                         var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
@@ -728,7 +728,7 @@ public class Plugin : BaseUnityPlugin
                             spawnpoint.y +=  2f;
                             spawnpoint.x += -10f;
                             i = 0;
-                            this.x++;
+                            this.rows++;
                         }
 
                         var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
