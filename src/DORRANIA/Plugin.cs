@@ -279,13 +279,13 @@ public class Plugin : BaseUnityPlugin
 
                         // The prefab is loaded from Resources on every spawn and must exist under
                         // this path.
-                        var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
+                        var clone = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
                         // The temporary name lets the next line find this instance. The rename to
                         // "Card" below must stay, or a later lookup by this name could return an
                         // earlier card.
-                        prefab.name = "test";
+                        clone.name = "test";
 
-                        var id = GameObject.Find("test");
+                        var newcard = GameObject.Find("test");
                         try 
                         {
                             // An index past the end of the list, or below zero, throws
@@ -295,23 +295,23 @@ public class Plugin : BaseUnityPlugin
                             // carries.
                             if (ScriptableObjectLoader<CardInfo>.allData[this.card+this.extra] != null && ScriptableObjectLoader<CardInfo>.allData[this.card+this.extra])
                             {
-                                id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData[this.card+this.extra];     
-                                id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData[this.card+this.extra]);
+                                newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData[this.card+this.extra];     
+                                newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData[this.card+this.extra]);
                             }
                         }
                         catch 
                         {
                             // This is the fallback for any failure above, mainly paging past the
                             // end of the list. Every empty slot shows this card.
-                            id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
-                            id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
+                            newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
+                            newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
                         }
 
                         // Renamed so the next frame's lookup by the temporary name only finds the
                         // new instance.
-                        id.name = "Card";
+                        newcard.name = "Card";
                         // The X/Z teardown looks for this tag. A card without it survives a reset.
-                        id.tag = "Player";
+                        newcard.tag = "Player";
                         i++;
                         this.card++;
 
@@ -342,10 +342,10 @@ public class Plugin : BaseUnityPlugin
                             this.rows++;
                         }
 
-                        var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
-                        prefab.name = "test";
+                        var clone = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
+                        clone.name = "test";
 
-                        var id = GameObject.Find("test");
+                        var newcard = GameObject.Find("test");
                         try 
                         {
                             // The index is into the filtered list, not the catalogue, so extra
@@ -353,18 +353,18 @@ public class Plugin : BaseUnityPlugin
                             // a fresh list on every call here.
                             if (ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Canine))[this.card+this.extra] != null && ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Canine))[this.card+this.extra])
                             {
-                                id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Canine))[this.card+this.extra];     
-                                id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Canine))[this.card+this.extra]);
+                                newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Canine))[this.card+this.extra];     
+                                newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Canine))[this.card+this.extra]);
                             }
                         }
                         catch 
                         {
-                            id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
-                            id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
+                            newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
+                            newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
                         }
 
-                        id.name = "Card";
-                        id.tag = "Player";
+                        newcard.name = "Card";
+                        newcard.tag = "Player";
                         i++;
                         this.card++;
 
@@ -393,26 +393,26 @@ public class Plugin : BaseUnityPlugin
                             this.rows++;
                         }
 
-                        var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
-                        prefab.name = "test";
+                        var clone = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
+                        clone.name = "test";
 
-                        var id = GameObject.Find("test");
+                        var newcard = GameObject.Find("test");
                         try 
                         {
                             if (ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Bird))[this.card+this.extra] != null && ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Bird))[this.card+this.extra])
                             {
-                                id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Bird))[this.card+this.extra];     
-                                id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Bird))[this.card+this.extra]);
+                                newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Bird))[this.card+this.extra];     
+                                newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Bird))[this.card+this.extra]);
                             }
                         }
                         catch 
                         {
-                            id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
-                            id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
+                            newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
+                            newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
                         }
 
-                        id.name = "Card";
-                        id.tag = "Player";
+                        newcard.name = "Card";
+                        newcard.tag = "Player";
                         i++;
                         this.card++;
 
@@ -441,26 +441,26 @@ public class Plugin : BaseUnityPlugin
                             this.rows++;
                         }
 
-                        var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
-                        prefab.name = "test";
+                        var clone = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
+                        clone.name = "test";
 
-                        var id = GameObject.Find("test");
+                        var newcard = GameObject.Find("test");
                         try 
                         {
                             if (ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Hooved))[this.card+this.extra] != null && ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Hooved))[this.card+this.extra])
                             {
-                                id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Hooved))[this.card+this.extra];     
-                                id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Hooved))[this.card+this.extra]);
+                                newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Hooved))[this.card+this.extra];     
+                                newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Hooved))[this.card+this.extra]);
                             }
                         }
                         catch 
                         {
-                            id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
-                            id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
+                            newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
+                            newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
                         }
 
-                        id.name = "Card";
-                        id.tag = "Player";
+                        newcard.name = "Card";
+                        newcard.tag = "Player";
                         i++;
                         this.card++;
 
@@ -489,26 +489,26 @@ public class Plugin : BaseUnityPlugin
                             this.rows++;
                         }
 
-                        var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
-                        prefab.name = "test";
+                        var clone = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
+                        clone.name = "test";
 
-                        var id = GameObject.Find("test");
+                        var newcard = GameObject.Find("test");
                         try 
                         {
                             if (ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Reptile))[this.card+this.extra] != null && ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Reptile))[this.card+this.extra])
                             {
-                                id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Reptile))[this.card+this.extra];     
-                                id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Reptile))[this.card+this.extra]);
+                                newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Reptile))[this.card+this.extra];     
+                                newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.IsOfTribe(DiskCardGame.Tribe.Reptile))[this.card+this.extra]);
                             }
                         }
                         catch 
                         {
-                            id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
-                            id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
+                            newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
+                            newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
                         }
 
-                        id.name = "Card";
-                        id.tag = "Player";
+                        newcard.name = "Card";
+                        newcard.tag = "Player";
                         i++;
                         this.card++;
 
@@ -537,27 +537,27 @@ public class Plugin : BaseUnityPlugin
                             this.rows++;
                         }
 
-                        var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
-                        prefab.name = "test";
+                        var clone = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
+                        clone.name = "test";
 
-                        var id = GameObject.Find("test");
+                        var newcard = GameObject.Find("test");
                         try 
                         {
                             // Unique selects on onePerDeck.
                             if (ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.onePerDeck)[this.card+this.extra] != null && ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.onePerDeck)[this.card+this.extra])
                             {
-                                id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.onePerDeck)[this.card+this.extra];     
-                                id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.onePerDeck)[this.card+this.extra]);
+                                newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.onePerDeck)[this.card+this.extra];     
+                                newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.onePerDeck)[this.card+this.extra]);
                             }
                         }
                         catch 
                         {
-                            id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
-                            id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
+                            newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
+                            newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
                         }
 
-                        id.name = "Card";
-                        id.tag = "Player";
+                        newcard.name = "Card";
+                        newcard.tag = "Player";
                         i++;
                         this.card++;
 
@@ -586,26 +586,26 @@ public class Plugin : BaseUnityPlugin
                             this.rows++;
                         }
 
-                        var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
-                        prefab.name = "test";
+                        var clone = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
+                        clone.name = "test";
 
-                        var id = GameObject.Find("test");
+                        var newcard = GameObject.Find("test");
                         try 
                         {
                             if (ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Ant))[this.card+this.extra] != null && ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Ant))[this.card+this.extra])
                             {
-                                id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Ant))[this.card+this.extra];     
-                                id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Ant))[this.card+this.extra]);
+                                newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Ant))[this.card+this.extra];     
+                                newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Ant))[this.card+this.extra]);
                             }
                         }
                         catch 
                         {
-                            id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
-                            id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
+                            newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
+                            newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
                         }
 
-                        id.name = "Card";
-                        id.tag = "Player";
+                        newcard.name = "Card";
+                        newcard.tag = "Player";
                         i++;
                         this.card++;
 
@@ -634,26 +634,26 @@ public class Plugin : BaseUnityPlugin
                             this.rows++;
                         }
 
-                        var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
-                        prefab.name = "test";
+                        var clone = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
+                        clone.name = "test";
 
-                        var id = GameObject.Find("test");
+                        var newcard = GameObject.Find("test");
                         try 
                         {
                             if (ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Terrain))[this.card+this.extra] != null && ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Terrain))[this.card+this.extra])
                             {
-                                id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Terrain))[this.card+this.extra];     
-                                id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Terrain))[this.card+this.extra]);
+                                newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Terrain))[this.card+this.extra];     
+                                newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Terrain))[this.card+this.extra]);
                             }
                         }
                         catch 
                         {
-                            id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
-                            id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
+                            newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
+                            newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
                         }
 
-                        id.name = "Card";
-                        id.tag = "Player";
+                        newcard.name = "Card";
+                        newcard.tag = "Player";
                         i++;
                         this.card++;
 
@@ -682,27 +682,27 @@ public class Plugin : BaseUnityPlugin
                             this.rows++;
                         }
 
-                        var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
-                        prefab.name = "test";
+                        var clone = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
+                        clone.name = "test";
 
-                        var id = GameObject.Find("test");
+                        var newcard = GameObject.Find("test");
                         try 
                         {
                             // Deathcard selects on the Uncuttable trait.
                             if (ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Uncuttable))[this.card+this.extra] != null && ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Uncuttable))[this.card+this.extra])
                             {
-                                id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Uncuttable))[this.card+this.extra];     
-                                id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Uncuttable))[this.card+this.extra]);
+                                newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Uncuttable))[this.card+this.extra];     
+                                newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => x.HasTrait(DiskCardGame.Trait.Uncuttable))[this.card+this.extra]);
                             }
                         }
                         catch 
                         {
-                            id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
-                            id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
+                            newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
+                            newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
                         }
 
-                        id.name = "Card";
-                        id.tag = "Player";
+                        newcard.name = "Card";
+                        newcard.tag = "Player";
                         i++;
                         this.card++;
 
@@ -731,28 +731,28 @@ public class Plugin : BaseUnityPlugin
                             this.rows++;
                         }
 
-                        var prefab = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
-                        prefab.name = "test";
+                        var clone = Instantiate((GameObject)Resources.Load("prefabs/cards/PlayableCard"), spawnpoint, angle);
+                        clone.name = "test";
 
-                        var id = GameObject.Find("test");
+                        var newcard = GameObject.Find("test");
                         try 
                         {
                             // Filters on what ProgressionData reports as learned, so this page's
                             // contents depend on the loaded save.
                             if (ScriptableObjectLoader<CardInfo>.allData.FindAll(x => ProgressionData.LearnedCard(x))[this.card+this.extra] != null && ScriptableObjectLoader<CardInfo>.allData.FindAll(x => ProgressionData.LearnedCard(x))[this.card+this.extra])
                             {
-                                id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => ProgressionData.LearnedCard(x))[this.card+this.extra];     
-                                id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => ProgressionData.LearnedCard(x))[this.card+this.extra]);
+                                newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.FindAll(x => ProgressionData.LearnedCard(x))[this.card+this.extra];     
+                                newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.FindAll(x => ProgressionData.LearnedCard(x))[this.card+this.extra]);
                             }
                         }
                         catch 
                         {
-                            id.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
-                            id.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
+                            newcard.GetComponent<PlayableCard>().Info = ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel");          
+                            newcard.GetComponent<PlayableCard>().renderInfo = new CardRenderInfo(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == "Squirrel"));
                         }
 
-                        id.name = "Card";
-                        id.tag = "Player";
+                        newcard.name = "Card";
+                        newcard.tag = "Player";
                         i++;
                         this.card++;
 
