@@ -795,12 +795,12 @@ public class Plugin : BaseUnityPlugin
                     {
                         Log.LogInfo("card is hit");
 
-                        string cardtoremovename= hit.transform.GetComponent<PlayableCard>().Info.name;
-                        Log.LogInfo(cardtoremovename);
+                        string cardname = hit.transform.GetComponent<PlayableCard>().Info.name;
+                        Log.LogInfo(cardname);
 
                         // Only cards whose name is still in the catalogue can be added. A card
                         // deleted with the right button is refused.
-                        if (ScriptableObjectLoader<CardInfo>.allData.Exists(info => info.name == cardtoremovename))
+                        if (ScriptableObjectLoader<CardInfo>.allData.Exists(info => info.name == cardname))
                         {
                             Log.LogInfo("added to deck");
                             // Hands the clicked object itself to the deck pile, not a copy.
@@ -841,17 +841,17 @@ public class Plugin : BaseUnityPlugin
                     {
                         Log.LogInfo("card is hit");
 
-                        string cardtoremovename= hit.transform.GetComponent<PlayableCard>().Info.name;
-                        Log.LogInfo(cardtoremovename);
+                        string cardname = hit.transform.GetComponent<PlayableCard>().Info.name;
+                        Log.LogInfo(cardname);
 
-                        if (ScriptableObjectLoader<CardInfo>.allData.Exists(info => info.name == cardtoremovename))
+                        if (ScriptableObjectLoader<CardInfo>.allData.Exists(info => info.name == cardname))
                         {
                             Log.LogInfo("removed from pool");
                             // This edits the shared catalogue entry, not the clicked card, so
                             // every card built from that entry loses its categories. Only the
                             // first entry with this name is changed, and nothing here saves the
                             // change.
-                            ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == cardtoremovename).metaCategories = null;
+                            ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == cardname).metaCategories = null;
                         }
                     }
                 }
@@ -883,22 +883,22 @@ public class Plugin : BaseUnityPlugin
                     {
                         Log.LogInfo("card is hit");
 
-                        string cardtoremovename= hit.transform.GetComponent<PlayableCard>().Info.name;
-                        Log.LogInfo(cardtoremovename);
+                        string cardname = hit.transform.GetComponent<PlayableCard>().Info.name;
+                        Log.LogInfo(cardname);
 
-                        if (ScriptableObjectLoader<CardInfo>.allData.Exists(info => info.name == cardtoremovename))
+                        if (ScriptableObjectLoader<CardInfo>.allData.Exists(info => info.name == cardname))
                         {
                             // Remove takes out only the first entry with this name. A duplicate
                             // name stays behind, and the check below then logs NOT REMOVED. Later
                             // catalogue indices shift down by one, so the next reset shows them
                             // one slot earlier.
-                            ScriptableObjectLoader<CardInfo>.allData.Remove(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == cardtoremovename));
+                            ScriptableObjectLoader<CardInfo>.allData.Remove(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == cardname));
                         }
 
                         // After removal, Find returns the next entry with the same name, or null
                         // when none is left. Contains(null) is false unless the list holds a null
                         // entry, so REMOVED means no entry of that name remains.
-                        if (ScriptableObjectLoader<CardInfo>.allData.Contains(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == cardtoremovename)))
+                        if (ScriptableObjectLoader<CardInfo>.allData.Contains(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == cardname)))
                         {
                             Log.LogInfo("NOT REMOVED");
                         }
@@ -913,15 +913,15 @@ public class Plugin : BaseUnityPlugin
                     {
                         Log.LogInfo("card is hit");
 
-                        string cardtoremovename= hit.transform.GetComponent<SelectableCard>().Info.name;
-                        Log.LogInfo(cardtoremovename);
+                        string cardname = hit.transform.GetComponent<SelectableCard>().Info.name;
+                        Log.LogInfo(cardname);
 
-                        if (ScriptableObjectLoader<CardInfo>.allData.Exists(info => info.name == cardtoremovename))
+                        if (ScriptableObjectLoader<CardInfo>.allData.Exists(info => info.name == cardname))
                         {
-                            ScriptableObjectLoader<CardInfo>.allData.Remove(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == cardtoremovename));
+                            ScriptableObjectLoader<CardInfo>.allData.Remove(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == cardname));
                         }
 
-                        if (ScriptableObjectLoader<CardInfo>.allData.Contains(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == cardtoremovename)))
+                        if (ScriptableObjectLoader<CardInfo>.allData.Contains(ScriptableObjectLoader<CardInfo>.allData.Find(info => info.name == cardname)))
                         {
                             Log.LogInfo("NOT REMOVED");
                         }
